@@ -22,7 +22,8 @@ namespace com.zentavia.PrincessesMemoryGame
 
 		/// <summary>
 		/// Deals the pictures again in a random order with every card face down. Only the first
-		/// time are the cards created, one row below the title for each full row of columns.
+		/// time are the cards created: card i at column i % columns and row 1 + i / columns, below
+		/// the title.
 		/// </summary>
 		public void StartGame (bool firstTime, Grid grid, TapGestureRecognizer tapGestureRecognizer, Jogo jogo)
 		{
