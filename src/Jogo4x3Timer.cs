@@ -40,8 +40,8 @@ namespace com.zentavia.PrincessesMemoryGame {
 		private async void Card_Click(object sender, EventArgs e)
 		{
 			// Taps are ignored while this flag is set, so only one card click is handled at a
-			// time.
-			if (!this.jogo.cardEventInvoked)
+			// time, and once jogo is null, after the win or leaving the page.
+			if (this.jogo != null && !this.jogo.cardEventInvoked)
 			{
 				this.jogo.cardEventInvoked = true;
 				this.jogoHelper.ValidateCardClick((Xamarin.Forms.Image)sender, this.jogo);

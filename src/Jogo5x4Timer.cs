@@ -34,7 +34,7 @@ namespace com.zentavia.PrincessesMemoryGame {
 
 		private async void Card_Click(object sender, EventArgs e)
 		{
-			if (!this.jogo.cardEventInvoked)
+			if (this.jogo != null && !this.jogo.cardEventInvoked)
 			{
 				this.jogo.cardEventInvoked = true;
 				jogoHelper.ValidateCardClick((Xamarin.Forms.Image)sender, this.jogo);

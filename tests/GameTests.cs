@@ -97,6 +97,8 @@ namespace com.zentavia.PrincessesMemoryGame.Tests
 			phone.Tap (second);
 			Assert.All (Cards (), card => Assert.Equal ("verso", card.ClassId));
 
+			// A tap in the half second before the win pop-up does nothing.
+			phone.Waiting = () => { phone.Waiting = null; phone.Tap (Cards () [0]); };
 			Win ();
 			Assert.Equal (new JogoHelper ().GetWinMessage (), LabelText ("LabelMessage"));
 			Assert.Equal ("ImageOK", Assert.Single (phone.Tappable ()).StyleId);
