@@ -26,7 +26,7 @@ namespace com.zentavia.PrincessesMemoryGame {
 			tapGestureRecognizer.Tapped += (sender, e) =>
 			{
 				if (sender is Xamarin.Forms.Image)
-					this.Card_Click((Xamarin.Forms.Image)sender, e);
+					this.Card_Click(sender, e);
 			};
 
 			// The timer is set after StartGame so a fresh countdown always begins with the dealt

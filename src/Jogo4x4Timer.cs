@@ -26,7 +26,7 @@ namespace com.zentavia.PrincessesMemoryGame {
 			tapGestureRecognizer.Tapped += (sender, e) =>
 			{
 				if (sender is Xamarin.Forms.Image)
-					Card_Click((Xamarin.Forms.Image)sender, e);
+					Card_Click(sender, e);
 			};
 
 			// The timer is set after StartGame so each countdown starts with the dealt cards.

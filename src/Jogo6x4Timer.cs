@@ -23,7 +23,7 @@ namespace com.zentavia.PrincessesMemoryGame {
 			tapGestureRecognizer.Tapped += (sender, e) =>
 			{
 				if (sender is Xamarin.Forms.Image)
-					Card_Click((Xamarin.Forms.Image)sender, e);
+					Card_Click(sender, e);
 			};
 
 			jogoHelper.StartGame(true, GridCartas, tapGestureRecognizer, jogo);

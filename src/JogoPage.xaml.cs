@@ -36,7 +36,7 @@ namespace com.zentavia.PrincessesMemoryGame {
 			tapGestureRecognizer.Tapped += (sender, e) =>
 			{
 				if (sender is Xamarin.Forms.Image)
-					this.Card_Click((Xamarin.Forms.Image)sender, e);
+					this.Card_Click(sender, e);
 			};
 
 			this.jogoHelper.StartGame(true, GridCartas, this.tapGestureRecognizer, jogo);
